@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text;
 using XRPCLib;
 using Xunit;
@@ -82,69 +83,54 @@ public class XRPCMemoryExtensionsTests
 
 	[Fact]
 	public void XorTogglesTheMaskedBitsAndTwiceRestores() {
-		xrpc.WriteUInt16(0x100, 0xF00F);
+		Put(0x100, Enumerable.Repeat((byte)0xF0, 28).ToArray());
 		xrpc.XorUInt16(0x100, 0xFF00);
-		xrpc.WriteInt16(0x110, -1);
-		xrpc.XorInt16(0x110, 0x00FF);
-		xrpc.WriteUInt32(0x120, 0xF000000F);
-		xrpc.XorUInt32(0x120, 0xFF0000FF);
-		xrpc.WriteInt32(0x130, -1);
-		xrpc.XorInt32(0x130, 0x0000FFFF);
-		xrpc.WriteUInt64(0x140, 0xF00000000000000F);
-		xrpc.XorUInt64(0x140, 0xFF000000000000FF);
-		xrpc.WriteInt64(0x150, -1);
-		xrpc.XorInt64(0x150, 0x00000000FFFFFFFF);
-		Assert.Equal(0x0F0F, xrpc.ReadUInt16(0x100));
-		Assert.Equal(unchecked((short)0xFF00), xrpc.ReadInt16(0x110));
-		Assert.Equal(0x0F0000F0u, xrpc.ReadUInt32(0x120));
-		Assert.Equal(unchecked((int)0xFFFF0000), xrpc.ReadInt32(0x130));
-		Assert.Equal(0x0F000000000000F0ul, xrpc.ReadUInt64(0x140));
-		Assert.Equal(unchecked((long)0xFFFFFFFF00000000), xrpc.ReadInt64(0x150));
-		xrpc.XorUInt64(0x140, 0xFF000000000000FF);
-		Assert.Equal(0xF00000000000000Ful, xrpc.ReadUInt64(0x140));
+		xrpc.XorInt16(0x102, 0x00FF);
+		xrpc.XorUInt32(0x104, 0xFF0000FF);
+		xrpc.XorInt32(0x108, 0x0000FFFF);
+		xrpc.XorUInt64(0x10C, 0xFF000000000000FF);
+		xrpc.XorInt64(0x114, 0x00000000FFFFFFFF);
+		Assert.Equal(0x0FF0, xrpc.ReadUInt16(0x100));
+		Assert.Equal(unchecked((short)0xF00F), xrpc.ReadInt16(0x102));
+		Assert.Equal(0x0FF0F00Fu, xrpc.ReadUInt32(0x104));
+		Assert.Equal(unchecked((int)0xF0F00F0F), xrpc.ReadInt32(0x108));
+		Assert.Equal(0x0FF0F0F0F0F0F00Ful, xrpc.ReadUInt64(0x10C));
+		Assert.Equal(unchecked((long)0xF0F0F0F00F0F0F0F), xrpc.ReadInt64(0x114));
+		xrpc.XorUInt64(0x10C, 0xFF000000000000FF);
+		Assert.Equal(0xF0F0F0F0F0F0F0F0ul, xrpc.ReadUInt64(0x10C));
 	}
 
 	[Fact]
 	public void AndClearsTheBitsThatAreZeroInTheMask() {
-		xrpc.WriteUInt16(0x100, 0xFFFF);
+		Put(0x100, Enumerable.Repeat((byte)0xFF, 28).ToArray());
 		xrpc.AndUInt16(0x100, 0x8001);
-		xrpc.WriteInt16(0x110, -1);
-		xrpc.AndInt16(0x110, 0x0FF0);
-		xrpc.WriteUInt32(0x120, 0xFFFFFFFF);
-		xrpc.AndUInt32(0x120, 0x80000001);
-		xrpc.WriteInt32(0x130, -1);
-		xrpc.AndInt32(0x130, 0x00FF00FF);
-		xrpc.WriteUInt64(0x140, 0xFFFFFFFFFFFFFFFF);
-		xrpc.AndUInt64(0x140, 0x8000000000000001);
-		xrpc.WriteInt64(0x150, -1);
-		xrpc.AndInt64(0x150, 0x00FF00FF00FF00FF);
+		xrpc.AndInt16(0x102, 0x0FF0);
+		xrpc.AndUInt32(0x104, 0x80000001);
+		xrpc.AndInt32(0x108, 0x00FF00FF);
+		xrpc.AndUInt64(0x10C, 0x8000000000000001);
+		xrpc.AndInt64(0x114, 0x00FF00FF00FF00FF);
 		Assert.Equal(0x8001, xrpc.ReadUInt16(0x100));
-		Assert.Equal(0x0FF0, xrpc.ReadInt16(0x110));
-		Assert.Equal(0x80000001u, xrpc.ReadUInt32(0x120));
-		Assert.Equal(0x00FF00FF, xrpc.ReadInt32(0x130));
-		Assert.Equal(0x8000000000000001ul, xrpc.ReadUInt64(0x140));
-		Assert.Equal(0x00FF00FF00FF00FF, xrpc.ReadInt64(0x150));
+		Assert.Equal(0x0FF0, xrpc.ReadInt16(0x102));
+		Assert.Equal(0x80000001u, xrpc.ReadUInt32(0x104));
+		Assert.Equal(0x00FF00FF, xrpc.ReadInt32(0x108));
+		Assert.Equal(0x8000000000000001ul, xrpc.ReadUInt64(0x10C));
+		Assert.Equal(0x00FF00FF00FF00FF, xrpc.ReadInt64(0x114));
 	}
 
 	[Fact]
 	public void OrSetsTheBitsThatAreOneInTheMask() {
-		xrpc.WriteUInt16(0x100, 0x0001);
+		Put(0x100, Enumerable.Repeat((byte)0x0F, 28).ToArray());
 		xrpc.OrUInt16(0x100, 0x8000);
-		xrpc.WriteInt16(0x110, 0x0F0F);
-		xrpc.OrInt16(0x110, unchecked((short)0xF000));
-		xrpc.WriteUInt32(0x120, 0x00000001);
-		xrpc.OrUInt32(0x120, 0x80000000);
-		xrpc.WriteInt32(0x130, 0x0000FFFF);
-		xrpc.OrInt32(0x130, unchecked((int)0xF0000000));
-		xrpc.WriteUInt64(0x140, 0x0000000000000001);
-		xrpc.OrUInt64(0x140, 0x8000000000000000);
-		xrpc.WriteInt64(0x150, 0x00000000FFFFFFFF);
-		xrpc.OrInt64(0x150, unchecked((long)0xF000000000000000));
-		Assert.Equal(0x8001, xrpc.ReadUInt16(0x100));
-		Assert.Equal(unchecked((short)0xFF0F), xrpc.ReadInt16(0x110));
-		Assert.Equal(0x80000001u, xrpc.ReadUInt32(0x120));
-		Assert.Equal(unchecked((int)0xF000FFFF), xrpc.ReadInt32(0x130));
-		Assert.Equal(0x8000000000000001ul, xrpc.ReadUInt64(0x140));
-		Assert.Equal(unchecked((long)0xF0000000FFFFFFFF), xrpc.ReadInt64(0x150));
+		xrpc.OrInt16(0x102, unchecked((short)0xF000));
+		xrpc.OrUInt32(0x104, 0x80000000);
+		xrpc.OrInt32(0x108, unchecked((int)0xF0000000));
+		xrpc.OrUInt64(0x10C, 0x8000000000000000);
+		xrpc.OrInt64(0x114, unchecked((long)0xF000000000000000));
+		Assert.Equal(0x8F0F, xrpc.ReadUInt16(0x100));
+		Assert.Equal(unchecked((short)0xFF0F), xrpc.ReadInt16(0x102));
+		Assert.Equal(0x8F0F0F0Fu, xrpc.ReadUInt32(0x104));
+		Assert.Equal(unchecked((int)0xFF0F0F0F), xrpc.ReadInt32(0x108));
+		Assert.Equal(0x8F0F0F0F0F0F0F0Ful, xrpc.ReadUInt64(0x10C));
+		Assert.Equal(unchecked((long)0xFF0F0F0F0F0F0F0F), xrpc.ReadInt64(0x114));
 	}
 }
