@@ -31,12 +31,11 @@ public static class XRPCMemoryExtensions
 	/// empty buffer reads nothing and yields an empty string.
 	/// </summary>
 	public static string ReadStringWithBuffer(this XRPC xrpc, uint offset, byte[] data) {
-		byte[] name = data;
 		uint tmp_out;
-		xrpc.xbCon.DebugTarget.GetMemory(offset, (uint)name.Length, name, out tmp_out);
+		xrpc.xbCon.DebugTarget.GetMemory(offset, (uint)data.Length, data, out tmp_out);
 		// Splitting on a single '\0' keeps only the text before the first NUL. With no NUL the
 		// whole buffer is returned, and bytes above 0x7F decode as '?'.
-		return new string(Encoding.ASCII.GetChars(name)).Split(new char[1])[0];
+		return new string(Encoding.ASCII.GetChars(data)).Split(new char[1])[0];
 	}
 	public static string ReadString(this XRPC xrpc, uint offset) {
 		// Always reads 32 bytes, so the result has at most 32 characters even if the text runs on.
