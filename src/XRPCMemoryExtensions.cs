@@ -35,7 +35,7 @@ public static class XRPCMemoryExtensions
 		xrpc.xbCon.DebugTarget.GetMemory(offset, (uint)data.Length, data, out tmp_out);
 		// Splitting on a single '\0' keeps only the text before the first NUL. With no NUL the
 		// whole buffer is returned, and bytes above 0x7F decode as '?'.
-		return new string(Encoding.ASCII.GetChars(data)).Split(new char[1])[0];
+		return Encoding.ASCII.GetString(data).Split('\0')[0];
 	}
 	public static string ReadString(this XRPC xrpc, uint offset) {
 		// Always reads 32 bytes, so the result has at most 32 characters even if the text runs on.
